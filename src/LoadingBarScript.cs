@@ -23,12 +23,12 @@ public class LoadingBarScript : MonoBehaviour
 	{
 		AsyncOperation async = SceneManager.LoadSceneAsync(sceneName);
 
-		// Loops once per frame until the load finishes. Each pass adds a tenth, so the bar fills
-		// after ten frames.
+		// Loops once per frame until the load finishes. The bar shows the load's progress, which
+		// stops at 0.9 until the scene activates, so 0.9 fills it.
 		while (!async.isDone)
 		{
 			float progress = Mathf.Clamp01(async.progress / 0.9f);
-			InnerBar.fillAmount += 0.1f;
+			InnerBar.fillAmount = progress;
 
 			yield return null;
 		}
