@@ -12,7 +12,7 @@ public static class ExampleHost
 {
     const float Step = 0.02f;
 
-    // The zones along the road ahead of each level's spawn point, 15 m apart; the last one holds CheckStraightTrigger.
+    // The zones along the road ahead of each level's spawn point (level n's at x = 100 (n - 1)), 15 m apart; the last one holds CheckStraightTrigger.
     public static readonly string[] Zones = { "SixtyLimit", "EightyLimit", "StopPole", "LeftLane", "RightLane", "RightTurn",
         "SpeedChecker", "SlowPole", "Uturn", "NoUturn", "DestroyNoUturn", "NoParking", "Parking", "DoNotEnter", "StraightOnly", "CheckStraight" };
 
@@ -222,6 +222,7 @@ public static class ExampleHost
         for (int l = 0; l < 11; l++)
         {
             ui.Levels[l] = Obj("Level" + (l + 1), null, false);
+            ui.Levels[l].transform.localPosition = new Vector3(100 * l, 0, 0);
             ui.PlayerSpawnPoint[l] = Obj("SpawnPoint", ui.Levels[l]);
             ui.ObjectiveString[l] = "Level " + (l + 1) + ": obey every sign.";
             for (int k = 0; k < Zones.Length; k++)
