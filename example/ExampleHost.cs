@@ -13,7 +13,7 @@ public static class ExampleHost
     const float Step = 0.02f;
 
     // The zones along the road ahead of each level's spawn point (level n's at x = 100 (n - 1)), 15 m apart; the last one holds CheckStraightTrigger.
-    public static readonly string[] Zones = { "SixtyLimit", "EightyLimit", "StopPole", "LeftLane", "RightLane", "RightTurn",
+    static readonly string[] Zones = { "SixtyLimit", "EightyLimit", "StopPole", "LeftLane", "RightLane", "RightTurn",
         "SpeedChecker", "SlowPole", "Uturn", "NoUturn", "DestroyNoUturn", "NoParking", "Parking", "DoNotEnter", "StraightOnly", "CheckStraight" };
 
     static readonly string[] Hidden = { "BeltnOn", "EngineOn", "LeftIndOn", "RightIndOn", "PausePanel", "LevelCompletePanel",
