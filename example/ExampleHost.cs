@@ -70,8 +70,9 @@ public static class ExampleHost
             case "show":
                 return string.Join("\n", new[] { Engine.sceneName }.Concat(UnityEngine.Object.FindObjectsOfType<Behaviour>().Select(Describe).Where(s => s != null)));
             case "where":
-                Transform t = GameObject.Find(words[1]).transform;
-                return words[1] + " at " + t.position + ", angles " + t.eulerAngles;
+                string name = string.Join(" ", words.Skip(1));
+                Transform t = GameObject.Find(name).transform;
+                return name + " at " + t.position + ", angles " + t.eulerAngles;
             default:
                 return "commands: click NAME, wait SECONDS, drive KMH METRES, send OBJECT METHOD, show, where NAME";
         }
@@ -164,13 +165,15 @@ public static class ExampleHost
     static void CarSelection()
     {
         Sound();
-        Obj("Main Camera");
+        var showroom = Obj("Showroom");
+        showroom.transform.position = new Vector3(0, 0, 50);
+        Obj("Main Camera", showroom);
         var shop = Obj("CarSelection").AddComponent<CarSelection>();
         shop.cameraPositions = new GameObject[5];
         shop.Price = new Sprite[5];
         for (int i = 0; i < 5; i++)
         {
-            shop.cameraPositions[i] = Obj("CameraPosition" + (i + 1));
+            shop.cameraPositions[i] = Obj("CameraPosition" + (i + 1), showroom);
             shop.cameraPositions[i].transform.localPosition = new Vector3(i * 10, 2, -6);
             shop.cameraPositions[i].transform.localEulerAngles = new Vector3(10, 20 * i, 0);
             shop.Price[i] = new Sprite { name = "Price" + (i + 1) };

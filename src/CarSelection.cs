@@ -176,7 +176,7 @@ public class CarSelection : MonoBehaviour {
             i = 0;
         }
 
-        iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash("position", cameraPositions[i].transform.position, "easetype", iTween.EaseType.linear, "islocal", true, "time", 1));
+        iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash("position", cameraPositions[i].transform.localPosition, "easetype", iTween.EaseType.linear, "islocal", true, "time", 1));
     
         GameObject.Find("Main Camera").transform.localEulerAngles = cameraPositions[i].transform.localEulerAngles;
 
@@ -192,7 +192,7 @@ public class CarSelection : MonoBehaviour {
             i = 4;
         }
 
-        iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash("position", cameraPositions[i].transform.position, "easetype", iTween.EaseType.linear, "islocal", true, "time", 1));
+        iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash("position", cameraPositions[i].transform.localPosition, "easetype", iTween.EaseType.linear, "islocal", true, "time", 1));
     
         GameObject.Find("Main Camera").transform.localEulerAngles = cameraPositions[i].transform.localEulerAngles;
     }

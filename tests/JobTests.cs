@@ -126,7 +126,8 @@ public class JobTests : GameTest
         Assert.Equal(GameObject.Find("CameraPosition2").transform.position.ToString(), GameObject.Find("Main Camera").transform.position.ToString());
         Assert.Equal("Price2", Find<Image>("PriceImage").sprite.name);
         Assert.False(Find<Button>("Select").interactable);
-        Do("click Prev", "click Prev");
+        Do("click Prev", "click Prev", "wait 1");
+        Assert.Equal(GameObject.Find("CameraPosition5").transform.position.ToString(), GameObject.Find("Main Camera").transform.position.ToString());
         Assert.Equal("Price5", Find<Image>("PriceImage").sprite.name);
         Do("click Next", "click Select");
         Assert.Equal(500, Coins);
