@@ -18,16 +18,16 @@ public class OnTrigger : MonoBehaviour
 	/// </summary>
 	void OnTriggerStay(Collider col)
 	{
-		GamePlayUi stop = FindObjectOfType<GamePlayUi> ();
+		GamePlayUi gamePlay = FindObjectOfType<GamePlayUi> ();
 
 
 		// A speed of 1 or less anywhere in a StopPole zone counts as stopped. This only ever sets
 		// the flag.
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "StopPole" && col.gameObject.GetComponent<RCC_CarControllerV3>().speed <= 1.0) {
 
-					if (!stop.isStoped)
+					if (!gamePlay.isStoped)
 					{
-						stop.isStoped = true;
+						gamePlay.isStoped = true;
 					}
 		
 		}
@@ -37,7 +37,7 @@ public class OnTrigger : MonoBehaviour
 
 			if (RCC_CarControllerV3.rightNumber == 1)
 			{	
-				stop.isRightIndicatorOn = true;
+				gamePlay.isRightIndicatorOn = true;
 
 			}
 
@@ -47,20 +47,20 @@ public class OnTrigger : MonoBehaviour
 		// Over-limit only shows the sign and clears isSpeedLimited. No coins are taken here.
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "SixtyLimit" && col.gameObject.GetComponent<RCC_CarControllerV3>().speed > 60) {
 
-				stop.SpeedLimitMinus.gameObject.SetActive (true);
-				stop.isSpeedLimited = false;
+				gamePlay.SpeedLimitMinus.gameObject.SetActive (true);
+				gamePlay.isSpeedLimited = false;
 		}
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "EightyLimit" && col.gameObject.GetComponent<RCC_CarControllerV3>().speed > 80) {
 				
-				stop.SpeedLimitMinus.gameObject.SetActive (true);
-				stop.isSpeedLimited = false;
+				gamePlay.SpeedLimitMinus.gameObject.SetActive (true);
+				gamePlay.isSpeedLimited = false;
 		}
 	}
 
 
 	void OnTriggerEnter(Collider col)
 	{
-		GamePlayUi ble = FindObjectOfType<GamePlayUi> ();
+		GamePlayUi gamePlay = FindObjectOfType<GamePlayUi> ();
 
 		// Entering a lane with that side's indicator off (0) costs 100 coins. With it on (1), the
 		// indicator is recorded.
@@ -68,13 +68,13 @@ public class OnTrigger : MonoBehaviour
 
 			if (RCC_CarControllerV3.leftNumber == 0) {
 				
-				ble.LaneSwitchMinus.gameObject.SetActive (true);
+				gamePlay.LaneSwitchMinus.gameObject.SetActive (true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			
 			} 
 			else if (RCC_CarControllerV3.leftNumber == 1) {
 			
-				ble.isLeftIndicatorOn = true;
+				gamePlay.isLeftIndicatorOn = true;
 			
 			}
 
@@ -85,29 +85,29 @@ public class OnTrigger : MonoBehaviour
 
 			if (RCC_CarControllerV3.rightNumber == 0) {
 
-				ble.LaneSwitchMinus.gameObject.SetActive (true);
+				gamePlay.LaneSwitchMinus.gameObject.SetActive (true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			} 
 			else if (RCC_CarControllerV3.rightNumber == 1) {
-				ble.isRightIndicatorOn = true;
+				gamePlay.isRightIndicatorOn = true;
 				
 			}
 		}
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "NoParking") {
 
-				ble.isParkedRight = false;
+				gamePlay.isParkedRight = false;
 		
 		}
 
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "Parking") {
 
-			ble.isParkedRight = true;
+			gamePlay.isParkedRight = true;
 		
 		}
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "DoNotEnter") {
 			
-			ble.DontEnter = true;
-			ble.DonotEnterMinus.gameObject.SetActive (true);
+			gamePlay.DontEnter = true;
+			gamePlay.DonotEnterMinus.gameObject.SetActive (true);
 			PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 		}
 
@@ -116,11 +116,11 @@ public class OnTrigger : MonoBehaviour
 
 	void OnTriggerExit(Collider col)
 	{
-		GamePlayUi gsp = FindObjectOfType<GamePlayUi> ();
+		GamePlayUi gamePlay = FindObjectOfType<GamePlayUi> ();
 
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag =="StraightOnly") {
-			gsp.GoStraight = true;
-			gsp.GoStraightMinus.gameObject.SetActive(true);
+			gamePlay.GoStraight = true;
+			gamePlay.GoStraightMinus.gameObject.SetActive(true);
 			PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 		}
 
@@ -130,35 +130,35 @@ public class OnTrigger : MonoBehaviour
 		}
 
 		// Leaving a StopPole zone without having stopped costs 100 coins.
-		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "StopPole" && !gsp.isStoped)  {
-			gsp.StopMinus.gameObject.SetActive (true);
+		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "StopPole" && !gamePlay.isStoped)  {
+			gamePlay.StopMinus.gameObject.SetActive (true);
 			PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 		}
 
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "SpeedChecker" ) {
 
-			gsp.FirstSpeed = col.gameObject.GetComponent<RCC_CarControllerV3> ().speed;
+			gamePlay.FirstSpeed = col.gameObject.GetComponent<RCC_CarControllerV3> ().speed;
 
 		}
 
 		// Compares against the SpeedChecker exit speed. Slowing marks isSlowed. Speeding up after
 		// slowing costs 100. Exiting without ever slowing also costs 100, even at equal speed.
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "SlowPole") {
-			gsp.SecondSpeed = col.gameObject.GetComponent<RCC_CarControllerV3> ().speed;
+			gamePlay.SecondSpeed = col.gameObject.GetComponent<RCC_CarControllerV3> ().speed;
 
-			if (gsp.SecondSpeed < gsp.FirstSpeed && !gsp.isSlowed) {
+			if (gamePlay.SecondSpeed < gamePlay.FirstSpeed && !gamePlay.isSlowed) {
 				
-				gsp.isSlowed = true;
+				gamePlay.isSlowed = true;
 			
-			} else if (gsp.SecondSpeed > gsp.FirstSpeed && gsp.isSlowed) {
+			} else if (gamePlay.SecondSpeed > gamePlay.FirstSpeed && gamePlay.isSlowed) {
 				
-				gsp.SlowMinus.gameObject.SetActive (true);
+				gamePlay.SlowMinus.gameObject.SetActive (true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			
 			}
-			else if (!gsp.isSlowed)
+			else if (!gamePlay.isSlowed)
 			{
-				gsp.SlowMinus.gameObject.SetActive (true);
+				gamePlay.SlowMinus.gameObject.SetActive (true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			
 			}
@@ -168,15 +168,15 @@ public class OnTrigger : MonoBehaviour
 		
 			// An indicator switched off before exit cancels the earlier flag, so the penalty below
 			// applies.
-			if (gsp.isRightIndicatorOn == true && RCC_CarControllerV3.rightNumber == 0)
+			if (gamePlay.isRightIndicatorOn == true && RCC_CarControllerV3.rightNumber == 0)
 			{	
-				gsp.isRightIndicatorOn = false;
+				gamePlay.isRightIndicatorOn = false;
 			
 			}
 
-			if (gsp.isRightIndicatorOn == false) {
+			if (gamePlay.isRightIndicatorOn == false) {
 			
-				gsp.indicatorMinus.gameObject.SetActive (true);
+				gamePlay.indicatorMinus.gameObject.SetActive (true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			}
 			
@@ -186,20 +186,20 @@ public class OnTrigger : MonoBehaviour
 			GameObject.FindWithTag ("NoUturn").GetComponent<BoxCollider> ().enabled = false;
 		}
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "NoUturn") {
-			gsp.NoUturnMinus.gameObject.SetActive (true);
+			gamePlay.NoUturnMinus.gameObject.SetActive (true);
 			PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 		}
 
 		// A U-turn needs the left indicator. Without it, 100 coins are taken.
 		if (col.gameObject.tag == "Player" && this.gameObject.transform.tag == "Uturn" ) {
 			if (RCC_CarControllerV3.leftNumber == 0) {
-				gsp.indicatorMinus.gameObject.SetActive(true);
+				gamePlay.indicatorMinus.gameObject.SetActive(true);
 				PlayerPrefs.SetInt ("CoinsEarned", PlayerPrefs.GetInt ("CoinsEarned") - 100);
 			} 
 			else if (RCC_CarControllerV3.leftNumber == 1) {
 
-				gsp.UTurnSuccessful = true;
-				gsp.isLeftIndicatorOn = true;
+				gamePlay.UTurnSuccessful = true;
+				gamePlay.isLeftIndicatorOn = true;
 			}
 
 		}
